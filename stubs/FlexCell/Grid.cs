@@ -33,18 +33,17 @@ namespace FlexCell
 		//*** the row under the mouse pointer, -1 over no row
 		public int MouseRow => Find(PointToClient(MousePosition).Y - AutoScrollPosition.Y, rows.Select(r => r.Height));
 
-		public Cell Cell(int Row, int Col) { Invalidate(); Cell c = Raw(Row, Col); return c.Master ?? c; }
+		public Cell Cell(int Row, int Col) { Column(Col); Cell c = Raw(Row, Col); return c.Master ?? c; }
 		public Chart Chart(int Row, int Col) { Cell c = Cell(Row, Col); return c.Chart ?? (c.Chart = new Chart(this)); }
 		public Column Column(int Col) { Invalidate(); return At(columns, Col, () => new Column { g = this, Index = columns.Count }); }
 		public Row Row(int Row) { Invalidate(); return At(rows, Row, () => new Row()); }
 		public Range Range(int FirstRow, int FirstCol, int LastRow, int LastCol) { Invalidate(); return new Range(this, FirstRow, FirstCol, LastRow, LastCol); }
 		public ComboBox ComboBox(int Col) => At(combos, Col, () => { ComboBox b = new ComboBox { Visible = false }; Controls.Add(b); return b; });
 
-		//*** the cell at a place as kept, before merging
+		//*** the cell at a place as kept, before merging; drawing reads it without invalidating again
 		internal Cell Raw(int r, int c)
 		{
 			Row row = At(rows, r, () => new Row());
-			Column(c);
 			Cell cell;
 			if (!row.Cells.TryGetValue(c, out cell))
 				row.Cells[c] = cell = new Cell { g = this, row = row, Col = c, BackColor = r < FixedRows ? SystemColors.Control : SystemColors.Window, ForeColor = ForeColor, FontSize = Font.Size };
@@ -165,12 +164,12 @@ namespace FlexCell
 		public bool WrapText { set { Each((c, r, k) => c.WrapText = value); } }
 		public void ClearText() { Each((c, r, k) => c.Text = ""); }
 		public void SelectCells() { g.Selection = this; }
-		public void Merge() { Cell top = g.Cell(FirstRow, FirstCol); Each((c, r, k) => g.Raw(r, k).Master = g.Raw(r, k) == top ? null : top); }
+		public void Merge() { Cell top = g.Cell(FirstRow, FirstCol); Each((c, r, k) => { Cell raw = g.Raw(r, k); raw.Master = raw == top ? null : top; }); }
 		public void set_Borders(EdgeEnum Edge, LineStyleEnum Value) { Each((c, r, k) => { if (Edge == EdgeEnum.Left ? k == FirstCol : Edge == EdgeEnum.Top ? r == FirstRow : Edge == EdgeEnum.Right ? k == LastCol : r == LastRow) c.Borders[(int)Edge] = Value; }); }
 
 		//*** text of the block: a tab between cells, a line break between rows
 		public void CopyData() { Clipboard.SetText(string.Join("\r\n", Enumerable.Range(FirstRow, LastRow - FirstRow + 1).Select(r => string.Join("\t", Enumerable.Range(FirstCol, LastCol - FirstCol + 1).Select(c => g.Cell(r, c).Text))))); }
-		public void DeleteByRow() { g.Raw(LastRow, 0); g.rows.RemoveRange(FirstRow, LastRow - FirstRow + 1); }
+		public void DeleteByRow() { g.Row(LastRow); g.rows.RemoveRange(FirstRow, LastRow - FirstRow + 1); }
 	}
 
 	//*** the grid's ComboBox for a column; Locked keeps the user to the list
