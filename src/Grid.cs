@@ -33,7 +33,7 @@ namespace AlviRa
 		public int ActiveCell_GetRow(){return ActiveCell.Row;}
 
 		//*** get ActiveCell.Text and return no longer than given MaxLength
-		public string ActiveCell_GetText(int MaxLength){string s = ActiveCell.Text.TrimEnd(); return (s.Length >= MaxLength ? s.Substring(0, MaxLength-1) : s);}
+		public string ActiveCell_GetText(int MaxLength){string s = ActiveCell.Text.TrimEnd(); return (s.Length > MaxLength ? s.Substring(0, MaxLength) : s);}
 
 		//*** Cell
 		public void Cell_EnsureVisible(int Row, int Col){Cell(Row, Col).EnsureVisible();}
@@ -53,7 +53,7 @@ namespace AlviRa
 		public void Cell_SetLocked(int Row, int Col, Boolean Locked){Cell(Row, Col).Locked = Locked;}
 
 		//*** same as above with extra Row and Col parameters
-		public String Cell_GetText(int Row, int Col, int MaxLength){String s = Cell(Row, Col).Text.TrimEnd(); return (s.Length >= MaxLength ? s.Substring(0, MaxLength-1) : s);}			
+		public String Cell_GetText(int Row, int Col, int MaxLength){String s = Cell(Row, Col).Text.TrimEnd(); return (s.Length > MaxLength ? s.Substring(0, MaxLength) : s);}			
 
 		public void Cell_SetText(int Row, int Col, String Text){Cell(Row, Col).Text = Text;}
 

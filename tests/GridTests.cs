@@ -35,8 +35,8 @@ public class GridTests : IDisposable
 		g.Cell_SetFocus(2, 1);
 		Assert.Equal(2, g.ActiveCell_GetRow());
 		Assert.Equal(1, g.ActiveCell_GetCol());
-		Assert.Equal("abcd", g.ActiveCell_GetText(5));
-		Assert.Equal("abcdef", g.ActiveCell_GetText(7));
+		Assert.Equal("abcde", g.ActiveCell_GetText(5));
+		Assert.Equal("abcdef", g.ActiveCell_GetText(6));
 	}
 
 	[Fact]
@@ -45,8 +45,8 @@ public class GridTests : IDisposable
 		g.Cell_SetText(1, 0, "hello");
 		g.Cell_SetTextPadRight(1, 1, "ab", 5);
 		Assert.Equal("ab   ", g.Cell(1, 1).Text);
-		Assert.Equal("hel", g.Cell_GetText(1, 0, 4));
-		Assert.Equal("ab", g.Cell_GetText(1, 1, 9));
+		Assert.Equal("hell", g.Cell_GetText(1, 0, 4));
+		Assert.Equal("ab", g.Cell_GetText(1, 1, 2));
 		g.Cell_SetText(40, 3, "far");
 		g.Cell_EnsureVisible(40, 3);
 		Assert.InRange(-g.AutoScrollPosition.Y, 820 - g.ClientSize.Height, 800);
